@@ -36,7 +36,7 @@ namespace DllBasicStruct
         {
             m_Board[x, y].IsBlocked = tf;
         }
-        public void drawBlockedState()
+        public Bitmap drawBlockedState()
         {
             Bitmap map = new Bitmap(boardSizeX, boardSizeY);
             for (int i = 0; i < boardSizeX; i++)
@@ -53,6 +53,7 @@ namespace DllBasicStruct
                             map.SetPixel(i, j, Color.Red);
                     }
                 }
+            return map;
         }
     }
 }

@@ -98,9 +98,9 @@ namespace DllBasicStruct
                     try
                     {
                         int sourceIndex = (i - rect.Y) * strideTmp; 
-                        // Each row copies strideTmp bytes, the whole padded source row, starting
+                        // Each row copies only its pixels' bytes, not lbmp's row padding, starting
                         // at the target pixel. A failing row is skipped and the others still copy.
-                        System.Runtime.InteropServices.Marshal.Copy(bitmapTmp, sourceIndex, tmpScan0 + offset + (i - rect.Y) * tmpStep, strideTmp);
+                        System.Runtime.InteropServices.Marshal.Copy(bitmapTmp, sourceIndex, tmpScan0 + offset + (i - rect.Y) * tmpStep, rect.Width * bitDepth);
                     }
                     catch
                     {
@@ -121,8 +121,8 @@ namespace DllBasicStruct
         /// <param name="rect"></param>
         public static Bitmap copyImage(ref Bitmap bmp, Rectangle rect)
         {
-            // Returns rect cut from bmp as a new 24bpp bitmap. An empty or out-of-bounds rect, or
-            // any exception, gives a 1 by 1 bitmap instead.
+            // Returns rect cut from bmp as a new bitmap in bmp's pixel format. An empty or
+            // out-of-bounds rect, or any exception, gives a 1 by 1 bitmap instead.
             try
             {    
                 if (rect.Height <= 0 || rect.Width <= 0 || rect.X < 0 || rect.Y < 0)
@@ -152,7 +152,7 @@ namespace DllBasicStruct
                 System.Runtime.InteropServices.Marshal.Copy(tmpScan0, tmpbyte, 0, tmpLength); 
                 bmp.UnlockBits(bmpData);
                 //复制小图像到待复制图像中
-                Bitmap tmpbmp = new Bitmap(rect.Width, rect.Height, PixelFormat.Format24bppRgb);
+                Bitmap tmpbmp = new Bitmap(rect.Width, rect.Height, bmp.PixelFormat);
                 BitmapData tmpbmpData = tmpbmp.LockBits(new Rectangle(0, 0, rect.Width, rect.Height),
                          ImageLockMode.ReadWrite, tmpbmp.PixelFormat);
                 int tmpbmpStep = tmpbmpData.Stride;
@@ -166,10 +166,9 @@ namespace DllBasicStruct
                     try
                     {
                         int sourceIndex = (i - rect.Y) * tmpbmpStep;
-                        // Each destination row receives tmpbmpStep bytes from the matching source
-                        // row. A read running past the source array throws, and that row is
-                        // skipped.
-                        System.Runtime.InteropServices.Marshal.Copy(tmpbyte, (offsetBmp + tmpStep * (i - rect.Y)), tmpbmpScan0 + sourceIndex, tmpbmpStep);
+                        // Each destination row receives its pixels' bytes from the matching source
+                        // row. A failing row is skipped.
+                        System.Runtime.InteropServices.Marshal.Copy(tmpbyte, (offsetBmp + tmpStep * (i - rect.Y)), tmpbmpScan0 + sourceIndex, rect.Width * bitDepth);
                     }
                     catch
                     {
