@@ -218,8 +218,9 @@ namespace DllBasicStruct
         /// <returns></returns>
         public static Bitmap combineFourBitmap(Bitmap b1, Bitmap b2, Bitmap b3, Bitmap b4)
         {
-            // Repeats until all four Clone calls succeed, so the locks below touch only copies and
-            // the callers' bitmaps are never locked.
+            // Repeats while a bitmap is busy until all four Clone calls succeed, so the locks below
+            // touch only copies and the callers' bitmaps are never locked. Any other exception,
+            // such as for a null or disposed bitmap, reaches the caller.
             bool s = false;
             while(!s)
             {
@@ -231,7 +232,7 @@ namespace DllBasicStruct
                     b4 = (Bitmap)b4.Clone();
                     s = true;
                 }
-                catch
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -279,6 +280,7 @@ namespace DllBasicStruct
             //数据转成图像
             System.Runtime.InteropServices.Marshal.Copy(bitmapBytes0, 0, Scan00, Length0);
             bmp.UnlockBits(bmpData);
+            b1.Dispose(); b2.Dispose(); b3.Dispose(); b4.Dispose();
             return bmp;
         }
         /// <summary>
@@ -291,8 +293,8 @@ namespace DllBasicStruct
         /// <returns></returns>
         public static Bitmap combineEightBitmap(Bitmap b1, Bitmap b2, Bitmap b3, Bitmap b4, Bitmap b5, Bitmap b6, Bitmap b7, Bitmap b8)
         {
-            // Any null argument returns null before cloning. Otherwise cloning repeats until all
-            // eight succeed, as in combineFourBitmap.
+            // Any null argument returns null before cloning. Otherwise cloning repeats while a
+            // bitmap is busy until all eight succeed, as in combineFourBitmap.
             bool s=false;
             while(!s)
             {
@@ -313,7 +315,7 @@ namespace DllBasicStruct
                     b8 = (Bitmap)b8.Clone();
                     s = true;
                 }
-                catch
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -386,6 +388,8 @@ namespace DllBasicStruct
             //数据转成图像
             System.Runtime.InteropServices.Marshal.Copy(bitmapBytes0, 0, Scan00, Length0);
             bmp.UnlockBits(bmpData);
+            b1.Dispose(); b2.Dispose(); b3.Dispose(); b4.Dispose();
+            b5.Dispose(); b6.Dispose(); b7.Dispose(); b8.Dispose();
             return bmp;
         }
         /// <summary>

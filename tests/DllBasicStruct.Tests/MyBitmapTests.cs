@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Threading.Tasks;
 using DllBasicStruct;
 using Xunit;
 
@@ -112,6 +114,14 @@ namespace DllBasicStruct.Tests
                 Assert.Equal(colors[i].ToArgb(), eight.GetPixel(1, i * 3 + 2).ToArgb());
             }
             Assert.Null(MyBitmap.combineEightBitmap(parts[0], parts[1], parts[2], parts[3], parts[4], parts[5], null, parts[7]));
+            // A picture that can never be cloned throws instead of retrying for ever.
+            Bitmap gone = filled(2, 3, PixelFormat.Format32bppArgb, Color.Red);
+            gone.Dispose();
+            Assert.True(Task.Run(() =>
+            {
+                Assert.Throws<ArgumentException>(() => MyBitmap.combineFourBitmap(parts[0], gone, parts[2], parts[3]));
+                Assert.Throws<ArgumentException>(() => MyBitmap.combineEightBitmap(parts[0], parts[1], parts[2], parts[3], parts[4], parts[5], gone, parts[7]));
+            }).Wait(5000));
         }
     }
 }
