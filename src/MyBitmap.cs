@@ -73,8 +73,6 @@ namespace DllBasicStruct
                 System.Runtime.InteropServices.Marshal.Copy(Scan0Tmp, bitmapTmp, 0, LengthTmp);
                 lbmp.UnlockBits(lbmpData); 
                 //得到待复制图片
-                int tmpWid = bmp.Width;
-                int tmpHei = bmp.Height;
                 BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height),
                                  ImageLockMode.ReadWrite, bmp.PixelFormat);
                 int bitDepth=0;
@@ -88,7 +86,6 @@ namespace DllBasicStruct
                 }
                 int tmpStep = bmpData.Stride;
                 IntPtr tmpScan0 = bmpData.Scan0;
-                int tmpLength = tmpStep * bmp.Height;
                 
                 //复制小图像到待复制图像中
                 int  offset = rect.Y * tmpStep + rect.X * bitDepth;
@@ -104,7 +101,6 @@ namespace DllBasicStruct
                     }
                     catch
                     {
-                        int a = 1;
                     }
                 }
                 bmp.UnlockBits(bmpData);
@@ -130,8 +126,6 @@ namespace DllBasicStruct
                 if (rect.X + rect.Width > bmp.Width || rect.Y + rect.Height > bmp.Height)
                     return new Bitmap(1, 1);  
                 //得到带复制图像
-                int tmpWid = bmp.Width;
-                int tmpHei = bmp.Height;
                 BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height),
                                  ImageLockMode.ReadWrite, bmp.PixelFormat);
                 int bitDepth = 0;
@@ -165,14 +159,13 @@ namespace DllBasicStruct
                 {
                     try
                     {
-                        int sourceIndex = (i - rect.Y) * tmpbmpStep;
+                        int targetIndex = (i - rect.Y) * tmpbmpStep;
                         // Each destination row receives its pixels' bytes from the matching source
                         // row. A failing row is skipped.
-                        System.Runtime.InteropServices.Marshal.Copy(tmpbyte, (offsetBmp + tmpStep * (i - rect.Y)), tmpbmpScan0 + sourceIndex, rect.Width * bitDepth);
+                        System.Runtime.InteropServices.Marshal.Copy(tmpbyte, (offsetBmp + tmpStep * (i - rect.Y)), tmpbmpScan0 + targetIndex, rect.Width * bitDepth);
                     }
                     catch
                     {
-                        int a = 1;
                     }
                 }
                 tmpbmp.UnlockBits(tmpbmpData);
@@ -221,8 +214,8 @@ namespace DllBasicStruct
             // Repeats while a bitmap is busy until all four Clone calls succeed, so the locks below
             // touch only copies and the callers' bitmaps are never locked. Any other exception,
             // such as for a null or disposed bitmap, reaches the caller.
-            bool s = false;
-            while(!s)
+            bool done = false;
+            while(!done)
             {
                 try
                 {
@@ -230,7 +223,7 @@ namespace DllBasicStruct
                     b2 = (Bitmap)b2.Clone();
                     b3 = (Bitmap)b3.Clone();
                     b4 = (Bitmap)b4.Clone();
-                    s = true;
+                    done = true;
                 }
                 catch (InvalidOperationException)
                 {
@@ -295,14 +288,14 @@ namespace DllBasicStruct
         {
             // Any null argument returns null before cloning. Otherwise cloning repeats while a
             // bitmap is busy until all eight succeed, as in combineFourBitmap.
-            bool s=false;
-            while(!s)
+            bool done=false;
+            while(!done)
             {
                 try
                 {
                     if(b1==null || b2==null || b3==null || b4==null || b5==null || b6==null || b7==null || b8==null)
                     {
-                        s=true;
+                        done=true;
                         return null;
                     }
                     b1 = (Bitmap)b1.Clone();
@@ -313,7 +306,7 @@ namespace DllBasicStruct
                     b6 = (Bitmap)b6.Clone();
                     b7 = (Bitmap)b7.Clone();
                     b8 = (Bitmap)b8.Clone();
-                    s = true;
+                    done = true;
                 }
                 catch (InvalidOperationException)
                 {
