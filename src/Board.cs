@@ -46,8 +46,7 @@ namespace DllBasicStruct
                     // other pixels keep the new bitmap's transparent default.
                     if (m_Board[i, j].type == Chess.ChessType.Black)
                     {
-                        bool tf = m_Board[i, j].IsBlocked;
-                        if (tf)
+                        if (m_Board[i, j].IsBlocked)
                             map.SetPixel(i, j, Color.Green);
                         else
                             map.SetPixel(i, j, Color.Red);

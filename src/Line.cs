@@ -28,9 +28,8 @@ namespace DllBasicStruct
                     int bot = (int)getMax(p1.Y, p2.Y);
                     // Corners are truncated to int, e.g. (1.7,2) and (4.2,5) give X=1, Y=2,
                     // Width=3, Height=3.
-                    Rectangle _rect = new Rectangle(x, y, right - x, bot - y); 
-                    _combineRect = _rect;
-                    return _rect;
+                    _combineRect = new Rectangle(x, y, right - x, bot - y);
+                    return _combineRect;
                 }
                 else
                 { 
